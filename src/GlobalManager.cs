@@ -1,0 +1,83 @@
+// Global Manager file
+using System;
+
+//globals for the scene
+
+public enum GameState{
+	None,
+	GameStart,
+	GamePlaying,
+	PrepareStart,
+	GamePaused,
+	GameOver
+}
+public class GlobalManager {
+	
+	//how much time is permitted
+	public static float needTime = 20f;
+
+	public static GameState GlobalCurrentGameState;
+	public static int GloCurrentScore;
+	public static int GloBestScore;
+	public static int RoadjumpedCounter;
+	//是否在游戏中
+	public static bool IsPlaying;
+	//当前渠道
+	public static SdkType GloCurrentSdkType;
+	//第一次进的游戏screen跳了多少个方块
+	public static int GloFirstGameJumpedCubeRoadCounter;
+	//当前角色ID，用于进游戏主场景前
+	public static int OnClickRoleID;
+
+	public static string ToLoadSceneName = string.Empty;
+	
+	public static long GetTimestamp()
+	{
+		return Convert.ToInt64((DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, 0)).TotalSeconds);
+	}
+}
+
+public static class GameIds
+{
+
+	// Achievements
+	public class Achievements
+	{
+		// Ids for achivements that we'll unlock based on how many times they play
+		public static readonly string[] mAcm =
+		{
+			"ACHIEVEMENT_ID_1",
+			"ACHIEVEMENT_ID_2",
+			"ACHIEVEMENT_ID_3",
+			"ACHIEVEMENT_ID_4",
+			"ACHIEVEMENT_ID_5",
+			"ACHIEVEMENT_ID_6",
+		};
+
+		// Ids for achivements that we'll unlock based on how many times they play
+		public static readonly string[] mAcm_ =
+		{
+			"ACHIEVEMENT_ID_7",
+			"ACHIEVEMENT_ID_8",
+			"ACHIEVEMENT_ID_9",
+			"ACHIEVEMENT_ID_10",
+			"ACHIEVEMENT_ID_11",
+			"ACHIEVEMENT_ID_12",
+		};
+		
+		// how much clicks are required for each achievment
+		public static readonly int[] mAcmRequired =
+		{
+			10, 20, 30, 50, 100, 150,
+		};
+		
+		// how much clicks are required for each achievment
+		public static readonly int[] mAcmRequired_ =
+		{
+			100, 200, 300, 500, 800, 1000,
+		};
+		
+		// the id for the leaderboard
+		public static readonly string LeaderboardId = "LEADERBOARD_ID";
+	}
+}
