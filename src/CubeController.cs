@@ -1,6 +1,21 @@
 using UnityEngine;
 using System.Collections;
 
+public enum CubeSkill
+{
+    None,
+    Fade,
+    Speedup,
+    Slowdown,
+    RestStation
+}
+
+public enum SpeedupCubeProp
+{
+    LeftSpeedup,
+    RightSpeedup
+}
+
 public class CubeController : MonoBehaviour
 {
     public SpeedupCubeProp SpeedupDir;

@@ -49,7 +49,7 @@ public class CubeJumpController : MonoBehaviour {
 	void Update () {
 		ACH.UnlockRankBasedAchievements_ (Singleton<UserData>.Instance.CrystalCount);
 		ACH.UnlockRankBasedAchievements (Singleton<UserData>.Instance.BestScore);
-			if(Input.GetMouseButtonDown(0) && GlobalManager.GlobalCurrentGameState == GameState.Playing) {
+			if(Input.GetMouseButtonDown(0) && GlobalManager.GlobalCurrentGameState == GameState.GamePlaying) {
 				// A tap while standing on a faded cube whose collider is already off drops that
 				// cube and is used up; no jump starts.
 				if(CubeObject != null && CubeObject.GetComponent<CubeController>().CubeSkillProp == CubeSkill.Fade 
@@ -126,7 +126,7 @@ public class CubeJumpController : MonoBehaviour {
 
 	void ReadyToJump () {
 		GetComponent<Rigidbody>().useGravity = true;
-		GlobalManager.GlobalCurrentGameState = GameState.Playing;
+		GlobalManager.GlobalCurrentGameState = GameState.GamePlaying;
 	}
 
 	// 掉落
@@ -187,7 +187,7 @@ public class CubeJumpController : MonoBehaviour {
 		if (GlobalManager.RoadjumpedCounter > 2) {
 			CubeRoadGroupObj.GetComponent<CubeRoadGroupController> ().OnJumpToMiddleRoad ();
 		} else if (GlobalManager.RoadjumpedCounter <= 2) {
-			GlobalManager.GlobalCurrentGameState = GameState.Playing;
+			GlobalManager.GlobalCurrentGameState = GameState.GamePlaying;
 		}
 	}
 }

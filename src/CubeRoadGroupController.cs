@@ -69,11 +69,11 @@ public class CubeRoadGroupController : MonoBehaviour {
 	IEnumerator wait() {
 		// Input is re-enabled after 0.08 s, before the 0.4 s scroll finishes.
 		yield return new WaitForSeconds (0.08f);
-		GlobalManager.GlobalCurrentGameState = GameState.Playing;
+		GlobalManager.GlobalCurrentGameState = GameState.GamePlaying;
 	}
 
 	void ResumeMove () {
-		GlobalManager.GlobalCurrentGameState = GameState.Playing;
+		GlobalManager.GlobalCurrentGameState = GameState.GamePlaying;
 	}
 
 

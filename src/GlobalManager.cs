@@ -9,7 +9,12 @@ public enum GameState{
 	GamePlaying,
 	PrepareStart,
 	GamePaused,
-	GameOver
+	GameOver,
+	CubeJumping,
+	OnMoving
+}
+public enum SdkType{
+	AnySDK
 }
 public class GlobalManager {
 	

@@ -6,10 +6,21 @@ using System;
 using System.Text;
 using System.Security.Cryptography;
 
+public class UserInfo
+{
+	public int Ranking;
+	public string NickName;
+	public int BestScore;
+
+	public UserInfo ()
+	{
+	}
+}
+
 public class NetworkManager : MonoBehaviour
 {	
-	private string rankUrl = "http://203.0.113.10/game/gate/vikings/gate.php";
-	private string checkOrderURL = "http://203.0.113.10/game/anysdk/api/payment/check_order";
+	public string rankUrl = "http://203.0.113.10/game/gate/vikings/gate.php";
+	public string checkOrderURL = "http://203.0.113.10/game/anysdk/api/payment/check_order";
 
 	private string order_id;
 	private ArrayList rankingList = new ArrayList();

@@ -2,6 +2,28 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 
+public enum PurchaseItemType
+{
+	Role,
+	Crystal,
+	RoleGiftBag
+}
+
+public class ShopItemProp
+{
+	public int Id;
+	public string ItemName;
+	public float ItemPrice;
+	public int PriceType;
+	public string ItemId;
+	public PurchaseItemType ItemType;
+	public int ItemCount;
+
+	public ShopItemProp ()
+	{
+	}
+}
+
 public class PlayerRewardProp
 {
 	public string ItemId;

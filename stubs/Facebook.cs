@@ -1,0 +1,79 @@
+// Stand-in for the Facebook SDK for Unity (sign-in and sharing, not rebuilt here): initialising,
+// logging in and sharing succeed at once; a Graph API call answers with an error, there being no
+// Graph server here.
+using System;
+using System.Collections.Generic;
+
+namespace Facebook.Unity
+{
+	public delegate void InitDelegate();
+
+	public delegate void HideUnityDelegate(bool isUnityShown);
+
+	public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+	public enum HttpMethod
+	{
+		GET,
+		POST,
+		DELETE
+	}
+
+	public interface IResult
+	{
+		string Error { get; }
+		bool Cancelled { get; }
+		string RawResult { get; }
+	}
+
+	public interface ILoginResult : IResult
+	{
+	}
+
+	public interface IShareResult : IResult
+	{
+	}
+
+	public interface IGraphResult : IResult
+	{
+	}
+
+	class Result : ILoginResult, IShareResult, IGraphResult
+	{
+		public string Error { get; set; }
+		public bool Cancelled { get; set; }
+		public string RawResult { get; set; }
+	}
+
+	public static class FB
+	{
+		public static bool IsInitialized { get; private set; }
+		public static bool IsLoggedIn { get; private set; }
+
+		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
+		{
+			IsInitialized = true;
+			onInitComplete();
+		}
+
+		public static void ActivateApp()
+		{
+		}
+
+		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
+		{
+			IsLoggedIn = true;
+			callback(new Result { RawResult = "{\"granted_permissions\":\"" + string.Join(",", permissions) + "\"}" });
+		}
+
+		public static void ShareLink(Uri contentURL, string contentTitle, string contentDescription, Uri photoURL, FacebookDelegate<IShareResult> callback)
+		{
+			callback(new Result { RawResult = "{\"postId\":\"" + contentURL + "\"}" });
+		}
+
+		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
+		{
+			callback(new Result { Error = "No Graph server for " + method + " " + query });
+		}
+	}
+}
