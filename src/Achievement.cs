@@ -13,29 +13,29 @@ public class Achievement : MonoBehaviour {
 	// 解锁gameCount成就
 	public void UnlockRankBasedAchievements(int scores){
 
-		// Score bands are only five points wide. A score of 12 unlocks the first achievement,
-		// while 17 or 160 unlocks nothing.
-		if(scores >= 10 && scores < 15)
+		// Score bands are contiguous, like the crystal bands below: 10 to 19 unlocks the first,
+		// 150 and above all six, and below 10 nothing.
+		if(scores >= 10 && scores < 20)
 		{
 			// Each band also unlocks every lower one, so reaching a band first still grants the
 			// earlier achievements.
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 		}
 		
-		if(scores >= 20 && scores < 25)
+		if(scores >= 20 && scores < 30)
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);	
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
 		}
 		
-		if(scores >= 30 && scores < 35)
+		if(scores >= 30 && scores < 50)
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[2]);
 		}
 		
-		if(scores >= 50 && scores < 55)
+		if(scores >= 50 && scores < 100)
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
@@ -43,7 +43,7 @@ public class Achievement : MonoBehaviour {
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[3]);
 		}
 		
-		if(scores >= 100 && scores < 105)
+		if(scores >= 100 && scores < 150)
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
@@ -53,7 +53,7 @@ public class Achievement : MonoBehaviour {
 		}
 		
 		
-		if(scores >= 150 && scores < 155)
+		if(scores >= 150)
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);

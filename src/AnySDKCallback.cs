@@ -216,6 +216,7 @@ public class AnySDKCallBack : UnityEngine.MonoBehaviour
         int code = Convert.ToInt32(dictInfo["code"]);
         string msg_ = dictInfo["msg"];
         string orderId = AnySDKIAP.getInstance().getOrderId(string.Empty);
+        strOrderID = orderId;
         OnAnalyticsChargeRequest(orderId);
 
         bool flag = false;
@@ -255,7 +256,7 @@ public class AnySDKCallBack : UnityEngine.MonoBehaviour
 
         if (!flag)
         {
-           
+            netManager.checkOrderId(orderId, OnOrderIdChecked);
         }
     }
     private void OnOrderIdChecked(string result)

@@ -158,10 +158,19 @@ public class CubeJumpController : MonoBehaviour {
 		// Zeroes local z so the player sits on the lane line of the block it landed on.
 		transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y,0f);
 		int Score = CubeObject.GetComponentInChildren<CubeController>().CubeScore;
-		// Only scores 1 to 3 spawn a floating label; other non-zero scores are still added but
-		// show nothing.
+		// Scores 1 to 4 and 6 spawn their floating label; every non-zero score is added.
 		switch(Score)
 		{
+			case 6: GameObject go6 = Instantiate(gameObject6);
+				go6.transform.position = scoreTrans.position;
+				go6.transform.rotation = scoreTrans.rotation;
+				go6.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
+				break;
+			case 4: GameObject go4 = Instantiate(gameObject4);
+				go4.transform.position = scoreTrans.position;
+				go4.transform.rotation = scoreTrans.rotation;
+				go4.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
+				break;
 			case 3: GameObject go1 = Instantiate(gameObject3);
 				go1.transform.position = scoreTrans.position;
 				go1.transform.rotation = scoreTrans.rotation;
