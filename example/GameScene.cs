@@ -1,5 +1,6 @@
 // The host's part of Unity: the prefabs, clips and scenes that the game's scripts load or find,
 // built in code (the game ships no scene or art here), and the start of the game.
+using System.Collections.Generic;
 using System.Reflection;
 using Facebook.Unity.Example;
 using LitJson;
@@ -31,6 +32,12 @@ public static class GameScene
 	{
 		Resources.Register(path, go);
 		return go;
+	}
+
+	static IEnumerable<int> RoleIds()
+	{
+		foreach (JsonData role in JsonMapper.ToObject(((TextAsset)Resources.Load("Data/RoleData")).text))
+			yield return (int)role["Id"];
 	}
 
 	// A block: a root, its "baseItem" (collider, CubeController, Animator) and the colour flash.
@@ -70,8 +77,8 @@ public static class GameScene
 		Asset("Prefabs/Effects/Shuihua", Make("Shuihua"));
 		Asset("Prefabs/Fish/Fish0", Make("Fish0"));
 		Asset("Prefabs/Fish/Fish1", Make("Fish1"));
-		foreach (JsonData role in JsonMapper.ToObject(((TextAsset)Resources.Load("Data/RoleData")).text))
-			Asset("Prefabs/Roles/" + role["Id"], Make(role["Id"].ToString()));
+		foreach (int id in RoleIds())
+			Asset("Prefabs/Roles/" + id, Make(id.ToString()));
 		Application.RegisterScene("Loading", () => Make("Loading").AddComponent<Loading>());
 		Application.RegisterScene("Main", BuildMain);
 	}
@@ -140,12 +147,12 @@ public static class GameScene
 		frame.AddComponent<RoleShowEffect>();
 		GameObject list = Make("RoleList", null, 0f, 10f, 0f);
 		list.AddComponent<UICenterOnChild>();
-		foreach (JsonData role in JsonMapper.ToObject(((TextAsset)Resources.Load("Data/RoleData")).text))
+		foreach (int id in RoleIds())
 		{
-			GameObject item = Make("role_" + role["Id"], list, 2f * (int)role["Id"]);
+			GameObject item = Make("role_" + id, list, 2f * id);
 			item.tag = "roleItem";
 			Box(item, 0.4f, 0.4f, 0.4f);
-			Make(role["Id"].ToString(), item);
+			Make(id.ToString(), item);
 		}
 		list.AddComponent<CurRoleCenter>();
 		list.AddComponent<RoleShowingController>();

@@ -63,7 +63,7 @@ namespace anysdk
 			orderId = "ORDER" + (++orders).ToString("D6");
 			int code = answers.Count > 0 ? answers.Dequeue() : 1;
 			string text = code == 0 ? "Pay Success" : code == 7 ? "Now Paying" : "Pay Fail";
-			listener.SendMessage(method, "code=" + code + "&msg=" + text);
+			listener.gameObject.SendMessage(method, "code=" + code + "&msg=" + text);
 		}
 
 		public string getOrderId(string pluginId)

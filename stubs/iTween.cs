@@ -17,8 +17,6 @@ public class iTween : MonoBehaviour
 
 	public enum LoopType
 	{
-		none,
-		loop,
 		pingPong
 	}
 

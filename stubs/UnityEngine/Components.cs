@@ -39,7 +39,7 @@ namespace UnityEngine
 
 	public class Collision
 	{
-		public readonly Collider collider;
+		readonly Collider collider;
 
 		internal Collision(Collider other)
 		{
@@ -49,11 +49,6 @@ namespace UnityEngine
 		public GameObject gameObject
 		{
 			get { return collider.gameObject; }
-		}
-
-		public Transform transform
-		{
-			get { return collider.transform; }
 		}
 	}
 

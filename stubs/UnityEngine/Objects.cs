@@ -33,26 +33,21 @@ namespace UnityEngine
 			return !(a == b);
 		}
 
+		// The scripts copy GameObjects only.
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			return Instantiate(original, null);
+			GameObject copy = Engine.Clone((GameObject)(Object)original);
+			Engine.AwakenTree(copy);
+			return (T)(Object)copy;
 		}
 
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
-			return Instantiate(original, (Transform t) => { t.position = position; t.rotation = rotation; });
-		}
-
-		static T Instantiate<T>(T original, Action<Transform> place) where T : Object
-		{
-			GameObject source = original as GameObject ?? ((Component)(Object)original).gameObject;
-			GameObject copy = Engine.Clone(source);
-			if (place != null)
-				place(copy.transform);
+			GameObject copy = Engine.Clone((GameObject)(Object)original);
+			copy.transform.position = position;
+			copy.transform.rotation = rotation;
 			Engine.AwakenTree(copy);
-			if (original is GameObject)
-				return (T)(Object)copy;
-			return (T)(Object)copy.components[source.components.IndexOf((Component)(Object)original)];
+			return (T)(Object)copy;
 		}
 
 		internal Object CloneFields()
@@ -200,13 +195,11 @@ namespace UnityEngine
 		public string tag
 		{
 			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
 		}
 
 		public override string name
 		{
 			get { return gameObject.name; }
-			set { gameObject.name = value; }
 		}
 
 		public T GetComponent<T>() where T : Component
@@ -217,11 +210,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() where T : Component
 		{
 			return gameObject.GetComponentInChildren<T>();
-		}
-
-		public void SendMessage(string methodName, object value = null)
-		{
-			gameObject.SendMessage(methodName, value);
 		}
 	}
 

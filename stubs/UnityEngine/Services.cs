@@ -36,7 +36,7 @@ namespace UnityEngine
 		{
 			string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
 			if (File.Exists(file))
-				return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) };
+				return new TextAsset { text = File.ReadAllText(file) };
 			return assets.Where(a => a.Key == path).Select(a => a.Value).FirstOrDefault();
 		}
 
@@ -92,10 +92,7 @@ namespace UnityEngine
 	public enum TouchPhase
 	{
 		Began,
-		Moved,
-		Stationary,
-		Ended,
-		Canceled
+		Moved
 	}
 
 	public struct Touch
