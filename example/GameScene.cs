@@ -41,11 +41,12 @@ public static class GameScene
 	}
 
 	// A block: a root, its "baseItem" (collider, CubeController, Animator) and the colour flash.
+	// Nearly a lane pitch (0.3) deep, so a hop aimed mid-scroll still lands on it.
 	static void Block(string path, float width, CubeSkill skill, int score, SpeedupCubeProp dir = SpeedupCubeProp.LeftSpeedup)
 	{
 		GameObject root = Make(path.Substring(path.LastIndexOf('/') + 1));
 		GameObject item = Make("baseItem", root);
-		Box(item, width, 0.1f, 0.1f);
+		Box(item, width, 0.1f, 0.25f);
 		CubeController cc = item.AddComponent<CubeController>();
 		cc.CubeSkillProp = skill;
 		cc.CubeScore = score;
@@ -62,7 +63,8 @@ public static class GameScene
 		Block("Prefabs/BaseCube/BigCube_Base", 0.4f, CubeSkill.None, 1);
 		Block("Prefabs/BaseCube/MiddleCube_Base", 0.3f, CubeSkill.None, 2);
 		Block("Prefabs/BaseCube/SmallCube_Base", 0.2f, CubeSkill.None, 3);
-		Block("Prefabs/RestStation/RestStationCube", 1f, CubeSkill.RestStation, 0);
+		// The rest station reaches across the field from either start point (x = ±2).
+		Block("Prefabs/RestStation/RestStationCube", 5f, CubeSkill.RestStation, 0);
 		Block("Prefabs/SkillCube/FadeCube", 0.3f, CubeSkill.Fade, 4);
 		Block("Prefabs/SkillCube/SpeedupLeftCube", 0.3f, CubeSkill.Speedup, 6, SpeedupCubeProp.LeftSpeedup);
 		Block("Prefabs/SkillCube/SpeedupRightCube", 0.3f, CubeSkill.Speedup, 6, SpeedupCubeProp.RightSpeedup);

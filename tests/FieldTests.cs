@@ -94,9 +94,14 @@ public class FieldTests
 		Assert.Equal(-before[6].CubeMoveDir.x, after[6].CubeMoveDir.x);
 		Assert.Equal(before[6].transform.localPosition.z + 0.3f, after[6].transform.localPosition.z, 3);
 		Assert.False(after[6].IsRestStation);
+		// Input comes back mid-scroll; a hop then still lands on the next lane's block.
+		Play.RunUntil(() => State == GameState.GamePlaying);
+		Play.Hop(2);
+		Assert.Equal(4, GlobalManager.RoadjumpedCounter);
 		Play.Run(0.5f);
 		Assert.Equal(GameState.GamePlaying, State);
-		Assert.Equal(-0.3f, GameObject.Find("CubeRoadGroup").transform.position.z, 3);
+		// The second scroll goes 0.3 on from where the first had got to.
+		Assert.InRange(GameObject.Find("CubeRoadGroup").transform.position.z, -0.6f, -0.5f);
 		Assert.True(before[0].transform.position.z < -1f);
 		Play.Run(1f);
 		Assert.True(before[0] == null);
@@ -114,6 +119,9 @@ public class FieldTests
 		Assert.True(rest.IsRestStation);
 		Assert.Equal(0f, rest.CubeMoveSpeed);
 		Assert.Equal(CubeSkill.RestStation, rest.GetComponentInChildren<CubeController>().CubeSkillProp);
+		Bounds station = rest.GetComponentInChildren<Collider>().bounds;
+		float x = GameObject.Find("CharacterCube").transform.position.x;
+		Assert.True(station.min.x < x && x < station.max.x);
 		Play.Run(0.5f);
 		Play.Hop(2);
 		Assert.Equal(121, GlobalManager.RoadjumpedCounter);
