@@ -1,6 +1,7 @@
 // Stand-in for the Facebook SDK for Unity (sign-in and sharing, not rebuilt here): initialising,
-// logging in and sharing succeed at once; a Graph API call answers with an error, there being no
-// Graph server here.
+// logging in and sharing succeed at once. Graph API calls answer from the stand-in's own state:
+// once logged in, /me is the player (an id made at login) and /me/friends an empty list; before a
+// login, or for any other path, the answer is an error.
 using System;
 using System.Collections.Generic;
 
@@ -47,6 +48,7 @@ namespace Facebook.Unity
 	{
 		public static bool IsInitialized { get; private set; }
 		public static bool IsLoggedIn { get; private set; }
+		static string userId;
 
 		public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity)
 		{
@@ -61,6 +63,7 @@ namespace Facebook.Unity
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
 		{
 			IsLoggedIn = true;
+			userId = Guid.NewGuid().ToString("N");
 			callback(new Result { RawResult = "{\"granted_permissions\":\"" + string.Join(",", permissions) + "\"}" });
 		}
 
@@ -71,7 +74,12 @@ namespace Facebook.Unity
 
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback)
 		{
-			callback(new Result { Error = "No Graph server for " + method + " " + query });
+			if (IsLoggedIn && query == "/me")
+				callback(new Result { RawResult = "{\"id\":\"" + userId + "\"}" });
+			else if (IsLoggedIn && query == "/me/friends")
+				callback(new Result { RawResult = "{\"data\":[]}" });
+			else
+				callback(new Result { Error = "No Graph answer for " + method + " " + query + (IsLoggedIn ? "" : " before a login") });
 		}
 	}
 }

@@ -161,7 +161,7 @@ public class ShopTests
 		Assert.True(Facebook.Unity.FB.IsLoggedIn);
 		Assert.Equal("OnEvent(FacebookShare, FacebookShare)", TalkingDataGA.Calls.Last());
 		string log = Play.Output(() => { sdk.GetMe(); sdk.GetFriends(); });
-		Assert.Equal(2, log.Split("Error - Check log for details").Length - 1);
+		Assert.Equal(2, log.Split("Success - Check log for details").Length - 1);
 	}
 
 	[Fact]
