@@ -96,12 +96,16 @@ public class FieldTests
 		Assert.False(after[6].IsRestStation);
 		// Input comes back mid-scroll; a hop then still lands on the next lane's block.
 		Play.RunUntil(() => State == GameState.GamePlaying);
-		Play.Hop(2);
+		Play.Place("Prefabs/BaseCube/BigCube_Base", 2, GameObject.Find("CharacterCube").transform.position.x);
+		Input.Press();
+		Play.RunUntil(() => GlobalManager.RoadjumpedCounter == 4);
 		Assert.Equal(4, GlobalManager.RoadjumpedCounter);
+		Transform group = GameObject.Find("CubeRoadGroup").transform;
+		float landedAt = group.position.z;
 		Play.Run(0.5f);
 		Assert.Equal(GameState.GamePlaying, State);
 		// The second scroll goes 0.3 on from where the first had got to.
-		Assert.InRange(GameObject.Find("CubeRoadGroup").transform.position.z, -0.6f, -0.5f);
+		Assert.Equal(landedAt - 0.3f, group.position.z, 3);
 		Assert.True(before[0].transform.position.z < -1f);
 		Play.Run(1f);
 		Assert.True(before[0] == null);
