@@ -153,8 +153,8 @@ public class CubeJumpController : MonoBehaviour {
 		uiManager.DianJiQiTiao.gameObject.SetActive(false);
 		uiManager.ScoreLable.gameObject.SetActive(true);
 		gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX;
-		gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationY;
-		gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ;
+		gameObject.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationY;
+		gameObject.GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ;
 		// Zeroes local z so the player sits on the lane line of the block it landed on.
 		transform.localPosition = new Vector3(transform.localPosition.x,transform.localPosition.y,0f);
 		int Score = CubeObject.GetComponentInChildren<CubeController>().CubeScore;

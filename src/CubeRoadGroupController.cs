@@ -14,6 +14,7 @@ public class CubeRoadGroupController : MonoBehaviour {
 	public float maxCubeRoadSpeed = 0.4f;
 	public ArrayList ArrCubeRoadStartPoints = new ArrayList();
 	private ArrayList ALCubeRoad;
+	private Vector3 targetPosition;
 
 	
 	float getRandomSpeed(){
@@ -22,6 +23,7 @@ public class CubeRoadGroupController : MonoBehaviour {
 
 	void Start () {
 		ALCubeRoad = new ArrayList ();
+		targetPosition = this.transform.position;
 		// The last two start points are kept as spawn templates for new lanes, not built at start;
 		// index 6 must be the farthest initial lane.
 		for (int i = 0; i < CubeRoadStartPoints.Length - 2; i++) {
@@ -58,8 +60,9 @@ public class CubeRoadGroupController : MonoBehaviour {
 		AddNewCubeRoad ();
 		Hashtable hash = new Hashtable ();
 		// Moving the group 0.3 along -z matches the 0.3 lane pitch used when a new lane is
-		// appended.
-		hash.Add ("position", this.transform.position + new Vector3 (0, 0, -0.3f));
+		// appended; it goes on from where the last scroll ends, even when that scroll still runs.
+		targetPosition += new Vector3 (0, 0, -0.3f);
+		hash.Add ("position", targetPosition);
 		hash.Add ("time", 0.4f);
 		hash.Add ("easetype", iTween.EaseType.easeOutCubic);
 		iTween.MoveTo (gameObject, hash);

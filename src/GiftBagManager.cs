@@ -54,7 +54,7 @@ public class GiftBagManager : Singleton<GiftBagManager>
 	public int getGiftBagReward(int id)
 	{
 		GiftBagProp giftbag = getGiftBag (id);
-		return Random.Range (giftbag.FetchCrystalCountMin, giftbag.FetchCrystalCountMax);
+		return Random.Range (giftbag.FetchCrystalCountMin, giftbag.FetchCrystalCountMax + 1);
 	}
 
 	public void Init()

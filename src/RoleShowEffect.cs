@@ -22,7 +22,7 @@ public class RoleShowEffect : MonoBehaviour
 			
 			ht.Add("scale",new Vector3(3200, 3200, 3200));
 			ht.Add("time",0.2f);
-			ht.Add("easytype",iTween.EaseType.easeInOutQuart);
+			ht.Add("easetype",iTween.EaseType.easeInOutQuart);
 			iTween.ScaleTo(col.transform.GetChild(0).gameObject,ht);
 
 			int roleID = int.Parse(col.transform.GetChild(0).name);
@@ -63,7 +63,7 @@ public class RoleShowEffect : MonoBehaviour
 			Hashtable ht = new Hashtable(); 
 			ht.Add("scale",new Vector3(2000, 2000, 2000));
 			ht.Add("time",0.2f);
-			ht.Add("easytype",iTween.EaseType.easeInOutQuart);
+			ht.Add("easetype",iTween.EaseType.easeInOutQuart);
 			iTween.ScaleTo(col.transform.GetChild(0).gameObject,ht);
 		}
 	}

@@ -15,7 +15,7 @@ public class ScoreCube : MonoBehaviour
         // update.
         uiManager = GameObject.Find("UI Root").GetComponentInChildren<UIManager>();
         Hashtable ht = new Hashtable();
-        ht.Add("color", new Color(150, 255, 0));
+        ht.Add("color", new Color(150 / 255f, 1f, 0f));
         ht.Add("time", 0.4f);
         ht.Add("easetype", iTween.EaseType.easeInOutQuart);
         ht.Add("looptype", iTween.LoopType.pingPong);

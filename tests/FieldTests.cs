@@ -63,6 +63,7 @@ public class FieldTests
 		Assert.Equal(0f, player.transform.position.z, 3);
 		Assert.Equal(block.transform.parent.parent, player.transform.parent);
 		Assert.Equal(GameState.GamePlaying, State);
+		Assert.Equal(RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezeRotationZ, player.GetComponent<Rigidbody>().constraints);
 		Assert.Equal("2", Play.UI.ScoreLable.text);
 		Assert.Equal(player.transform.FindChild("score").position, GameObject.Find("+2(Clone)").transform.position);
 		Assert.Equal("Landing", AudioManager.AudioSkillEffect.clip.name);
@@ -82,6 +83,8 @@ public class FieldTests
 	{
 		Play.NewField();
 		CubeRoadController[] before = Play.Lanes();
+		Transform group = GameObject.Find("CubeRoadGroup").transform;
+		float startZ = group.position.z;
 		for (int lane = 0; lane < 3; lane++)
 		{
 			Play.Hop(lane);
@@ -100,12 +103,11 @@ public class FieldTests
 		Input.Press();
 		Play.RunUntil(() => GlobalManager.RoadjumpedCounter == 4);
 		Assert.Equal(4, GlobalManager.RoadjumpedCounter);
-		Transform group = GameObject.Find("CubeRoadGroup").transform;
-		float landedAt = group.position.z;
+		Assert.NotEqual(startZ - 0.3f, group.position.z, 3);
 		Play.Run(0.5f);
 		Assert.Equal(GameState.GamePlaying, State);
-		// The second scroll goes 0.3 on from where the first had got to.
-		Assert.Equal(landedAt - 0.3f, group.position.z, 3);
+		// The second scroll, started mid-way through the first, still ends two lane pitches back.
+		Assert.Equal(startZ - 0.6f, group.position.z, 3);
 		Assert.True(before[0].transform.position.z < -1f);
 		Play.Run(1f);
 		Assert.True(before[0] == null);

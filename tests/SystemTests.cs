@@ -38,7 +38,7 @@ public class SystemTests
 		Play.Start();
 		GiftBagManager bags = GiftBagManager.Instance;
 		Assert.InRange(bags.getGiftBagTimeInterval(1, GlobalManager.GetTimestamp() - 100), 1699, 1700);
-		Assert.InRange(bags.getGiftBagReward(0), 5, 9);
+		Assert.InRange(bags.getGiftBagReward(0), 5, 10);
 		Assert.Same(bags.getGiftBag(2), bags.getGiftBag(7));
 	}
 
