@@ -9,7 +9,7 @@ public class CubeJumpController : MonoBehaviour {
 
 	public  float JumpDistance = 0.3f;
 	public  float JumpHeight = 0.15f;
-	private float WordCoord_Y;
+	private float WorldCoord_Y;
 	private int Counter;
 	public  GameObject CubeObject;
 	public  bool isCubeCollision;
@@ -21,11 +21,11 @@ public class CubeJumpController : MonoBehaviour {
 	public  GameObject startCubeObj;
 	private	UIManager uiManager;
 	private	GameObject audioManager;
-	private GameObject gameObject1;
-	private GameObject gameObject2;
-	private GameObject gameObject3;
-	private GameObject gameObject4;
-	private GameObject gameObject6;
+	private GameObject plus1Prefab;
+	private GameObject plus2Prefab;
+	private GameObject plus3Prefab;
+	private GameObject plus4Prefab;
+	private GameObject plus6Prefab;
 	public	Transform scoreTrans;
 	private Achievement ACH = new Achievement ();
 	
@@ -35,11 +35,11 @@ public class CubeJumpController : MonoBehaviour {
 		ColliderWidth = GetComponent<Collider>().bounds.size.x;
 		uiManager = GameObject.Find("UI Root").GetComponentInChildren<UIManager>();
 		audioManager = GameObject.Find("AudioManager");
-		gameObject1 = Resources.Load("Prefabs/+1") as GameObject;
-		gameObject2 = Resources.Load("Prefabs/+2") as GameObject;
-		gameObject3 = Resources.Load("Prefabs/+3") as GameObject;
-		gameObject4 = Resources.Load("Prefabs/+4") as GameObject;
-		gameObject6 = Resources.Load("Prefabs/+6") as GameObject;
+		plus1Prefab = Resources.Load("Prefabs/+1") as GameObject;
+		plus2Prefab = Resources.Load("Prefabs/+2") as GameObject;
+		plus3Prefab = Resources.Load("Prefabs/+3") as GameObject;
+		plus4Prefab = Resources.Load("Prefabs/+4") as GameObject;
+		plus6Prefab = Resources.Load("Prefabs/+6") as GameObject;
 		CubeRoadGroupObj = GameObject.Find("CubeRoadGroup");
 		// Polls every 0.3 s from 1 s in; a cube carried more than 25 px past either screen edge
 		// ends the run.
@@ -80,7 +80,7 @@ public class CubeJumpController : MonoBehaviour {
 				hash.Add ("easetype",iTween.EaseType.linear);
 				// Unparents so the moving cube no longer carries the player during the jump.
 				this.gameObject.transform.parent = null;
-				WordCoord_Y = this.gameObject.transform.position.y;
+				WorldCoord_Y = this.gameObject.transform.position.y;
 				this.gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
 				iTween.MoveTo(gameObject,hash);
 			}
@@ -161,30 +161,30 @@ public class CubeJumpController : MonoBehaviour {
 		// Scores 1 to 4 and 6 spawn their floating label; every non-zero score is added.
 		switch(Score)
 		{
-			case 6: GameObject go6 = Instantiate(gameObject6);
+			case 6: GameObject go6 = Instantiate(plus6Prefab);
 				go6.transform.position = scoreTrans.position;
 				go6.transform.rotation = scoreTrans.rotation;
 				go6.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
 				break;
-			case 4: GameObject go4 = Instantiate(gameObject4);
+			case 4: GameObject go4 = Instantiate(plus4Prefab);
 				go4.transform.position = scoreTrans.position;
 				go4.transform.rotation = scoreTrans.rotation;
 				go4.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
 				break;
-			case 3: GameObject go1 = Instantiate(gameObject3);
-				go1.transform.position = scoreTrans.position;
-				go1.transform.rotation = scoreTrans.rotation;
-				go1.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
+			case 3: GameObject go3 = Instantiate(plus3Prefab);
+				go3.transform.position = scoreTrans.position;
+				go3.transform.rotation = scoreTrans.rotation;
+				go3.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
 				break;
-			case 2: GameObject go2 = Instantiate(gameObject2);
+			case 2: GameObject go2 = Instantiate(plus2Prefab);
 				go2.transform.position = scoreTrans.position;
 				go2.transform.rotation = scoreTrans.rotation;
 				go2.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
 				break;
-			case 1:	GameObject go = Instantiate(gameObject1);
-				go.transform.position = scoreTrans.position;
-				go.transform.rotation = scoreTrans.rotation;
-				go.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
+			case 1:	GameObject go1 = Instantiate(plus1Prefab);
+				go1.transform.position = scoreTrans.position;
+				go1.transform.rotation = scoreTrans.rotation;
+				go1.transform.localScale =new Vector3(0.03f,0.03f,0.03f);
 				break;
 			default:{break;}
 		}
