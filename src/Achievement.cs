@@ -15,27 +15,27 @@ public class Achievement : MonoBehaviour {
 
 		// Score bands are contiguous, like the crystal bands below: 10 to 19 unlocks the first,
 		// 150 and above all six, and below 10 nothing.
-		if(scores >= 10 && scores < 20)
+		if(scores >= GameIds.Achievements.mAcmRequired[0] && scores < GameIds.Achievements.mAcmRequired[1])
 		{
 			// Each band also unlocks every lower one, so reaching a band first still grants the
 			// earlier achievements.
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 		}
 		
-		if(scores >= 20 && scores < 30)
+		if(scores >= GameIds.Achievements.mAcmRequired[1] && scores < GameIds.Achievements.mAcmRequired[2])
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);	
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
 		}
 		
-		if(scores >= 30 && scores < 50)
+		if(scores >= GameIds.Achievements.mAcmRequired[2] && scores < GameIds.Achievements.mAcmRequired[3])
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[2]);
 		}
 		
-		if(scores >= 50 && scores < 100)
+		if(scores >= GameIds.Achievements.mAcmRequired[3] && scores < GameIds.Achievements.mAcmRequired[4])
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
@@ -43,7 +43,7 @@ public class Achievement : MonoBehaviour {
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[3]);
 		}
 		
-		if(scores >= 100 && scores < 150)
+		if(scores >= GameIds.Achievements.mAcmRequired[4] && scores < GameIds.Achievements.mAcmRequired[5])
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
@@ -53,7 +53,7 @@ public class Achievement : MonoBehaviour {
 		}
 		
 		
-		if(scores >= 150)
+		if(scores >= GameIds.Achievements.mAcmRequired[5])
 		{
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[0]);
 			gps.UnlockAchievement(GameIds.Achievements.mAcm[1]);
@@ -66,54 +66,54 @@ public class Achievement : MonoBehaviour {
 
 
 	// 解锁gameCoin成就
-	public void UnlockRankBasedAchievements_(int CrystalCount){
+	public void UnlockCrystalBasedAchievements(int CrystalCount){
 		
 		// Crystal bands are contiguous. Any count of 100 or more unlocks at least the first, 1000
 		// and above unlocks all six, and below 100 unlocks nothing.
-		if(CrystalCount >= 100 && CrystalCount < 200)
+		if(CrystalCount >= GameIds.Achievements.mCrystalAcmRequired[0] && CrystalCount < GameIds.Achievements.mCrystalAcmRequired[1])
 		{
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[0]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[0]);
 		}
 		
-		if(CrystalCount >= 200 && CrystalCount < 300)
+		if(CrystalCount >= GameIds.Achievements.mCrystalAcmRequired[1] && CrystalCount < GameIds.Achievements.mCrystalAcmRequired[2])
 		{
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[0]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[1]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[0]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[1]);
 		}
 		
-		if(CrystalCount >= 300 && CrystalCount < 500)
+		if(CrystalCount >= GameIds.Achievements.mCrystalAcmRequired[2] && CrystalCount < GameIds.Achievements.mCrystalAcmRequired[3])
 		{
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[0]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[1]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[2]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[0]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[1]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[2]);
 		}
 		
-		if(CrystalCount >= 500 && CrystalCount < 800)
+		if(CrystalCount >= GameIds.Achievements.mCrystalAcmRequired[3] && CrystalCount < GameIds.Achievements.mCrystalAcmRequired[4])
 		{
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[0]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[1]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[2]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[3]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[0]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[1]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[2]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[3]);
 		}
 		
-		if(CrystalCount >= 800 && CrystalCount < 1000)
+		if(CrystalCount >= GameIds.Achievements.mCrystalAcmRequired[4] && CrystalCount < GameIds.Achievements.mCrystalAcmRequired[5])
 		{
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[0]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[1]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[2]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[3]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[4]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[0]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[1]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[2]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[3]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[4]);
 		}
 		
 		
-		if(CrystalCount >= 1000)
+		if(CrystalCount >= GameIds.Achievements.mCrystalAcmRequired[5])
 		{
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[0]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[1]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[2]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[3]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[4]);
-			gps.UnlockAchievement(GameIds.Achievements.mAcm_[5]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[0]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[1]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[2]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[3]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[4]);
+			gps.UnlockAchievement(GameIds.Achievements.mCrystalAcm[5]);
 		}
 	}
 

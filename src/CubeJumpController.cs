@@ -47,7 +47,7 @@ public class CubeJumpController : MonoBehaviour {
 	}
 
 	void Update () {
-		ACH.UnlockRankBasedAchievements_ (Singleton<UserData>.Instance.CrystalCount);
+		ACH.UnlockCrystalBasedAchievements (Singleton<UserData>.Instance.CrystalCount);
 		ACH.UnlockRankBasedAchievements (Singleton<UserData>.Instance.BestScore);
 			if(Input.GetMouseButtonDown(0) && GlobalManager.GlobalCurrentGameState == GameState.GamePlaying) {
 				// A tap while standing on a faded cube whose collider is already off drops that

@@ -48,7 +48,7 @@ public static class GameIds
 	// Achievements
 	public class Achievements
 	{
-		// Ids for achivements that we'll unlock based on how many times they play
+		// Ids for achievements unlocked by the best score
 		public static readonly string[] mAcm =
 		{
 			"ACHIEVEMENT_ID_1",
@@ -59,8 +59,8 @@ public static class GameIds
 			"ACHIEVEMENT_ID_6",
 		};
 
-		// Ids for achivements that we'll unlock based on how many times they play
-		public static readonly string[] mAcm_ =
+		// Ids for achievements unlocked by the crystal count
+		public static readonly string[] mCrystalAcm =
 		{
 			"ACHIEVEMENT_ID_7",
 			"ACHIEVEMENT_ID_8",
@@ -70,14 +70,14 @@ public static class GameIds
 			"ACHIEVEMENT_ID_12",
 		};
 		
-		// how much clicks are required for each achievment
+		// the best score each achievement needs
 		public static readonly int[] mAcmRequired =
 		{
 			10, 20, 30, 50, 100, 150,
 		};
 		
-		// how much clicks are required for each achievment
-		public static readonly int[] mAcmRequired_ =
+		// the crystal count each achievement needs
+		public static readonly int[] mCrystalAcmRequired =
 		{
 			100, 200, 300, 500, 800, 1000,
 		};

@@ -26,7 +26,7 @@ public class SystemTests
 			Assert.Equal(GameIds.Achievements.mAcm.Take(band[1]), unlocked.OrderBy(id => id));
 		}
 		unlocked.Clear();
-		achievement.UnlockRankBasedAchievements_(1000);
+		achievement.UnlockCrystalBasedAchievements(1000);
 		Assert.Equal(6, unlocked.Count);
 		Assert.Contains("ACHIEVEMENT_ID_12", Play.Output(achievement.ShowAchievementsUI));
 		UserData.Instance.CrystalCount = 0;
