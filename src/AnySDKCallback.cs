@@ -219,14 +219,14 @@ public class AnySDKCallBack : UnityEngine.MonoBehaviour
         strOrderID = orderId;
         OnAnalyticsChargeRequest(orderId);
 
-        bool flag = false;
+        bool isPaid = false;
         switch (code)
         {
             case 0:
                 msg1 = msg_;
                 msg2 = "Pay Success";
                 //逻辑处理发放道具
-                flag = true;
+                isPaid = true;
                 OnPurchseSuccess();
                 break;
             case 1:
@@ -254,7 +254,7 @@ public class AnySDKCallBack : UnityEngine.MonoBehaviour
                 return;
         }
 
-        if (!flag)
+        if (!isPaid)
         {
             netManager.checkOrderId(orderId, OnOrderIdChecked);
         }

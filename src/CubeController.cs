@@ -45,13 +45,13 @@ public class CubeController : MonoBehaviour
         if (transform.FindChild("colorChange") != null) colorChangeObj = this.transform.FindChild("colorChange").gameObject;
         Ani = GetComponent<Animator>();   
     }
-    bool flag = false;
+    bool isLanded = false;
 
     
     Vector3 offset = Vector3.zero; 
     void OnCollisionEnter(Collision col)
     {
-        if (col.gameObject.tag.Equals("CharacterCube")&&!flag)
+        if (col.gameObject.tag.Equals("CharacterCube")&&!isLanded)
         {
             if (CubeSkillProp != CubeSkill.RestStation)
             {
@@ -62,7 +62,7 @@ public class CubeController : MonoBehaviour
                 }
 
                 //增加状态标识符，避免重复执行
-                flag = true;
+                isLanded = true;
             }
             
             switch (CubeSkillProp)
@@ -182,14 +182,14 @@ public class CubeController : MonoBehaviour
     /// </summary>
     void speedup()
     {
-        GameObject a = this.transform.parent.parent.parent.gameObject;
-        iTween.Stop(a, true);
+        GameObject cubeRoadObj = this.transform.parent.parent.parent.gameObject;
+        iTween.Stop(cubeRoadObj, true);
 
-        CubeRoadController cr = a.GetComponent<CubeRoadController>();
+        CubeRoadController cr = cubeRoadObj.GetComponent<CubeRoadController>();
         cr.CurrentObjState = CubeSkill.Speedup;
 
         cr.CubeMoveSpeed = cr.DefaultMoveSpeed * 2;
-        foreach (Transform child in a.transform)
+        foreach (Transform child in cubeRoadObj.transform)
         {
             //排除最后一个占位对象
             if (child.gameObject.tag.Equals("NextCubeObj"))
@@ -209,14 +209,14 @@ public class CubeController : MonoBehaviour
     /// </summary>
     void slowdown()
     {
-        GameObject a = this.transform.parent.parent.parent.gameObject;
-        iTween.Stop(a, true);
+        GameObject cubeRoadObj = this.transform.parent.parent.parent.gameObject;
+        iTween.Stop(cubeRoadObj, true);
 
-        CubeRoadController cr = a.GetComponent<CubeRoadController>();
+        CubeRoadController cr = cubeRoadObj.GetComponent<CubeRoadController>();
         cr.CurrentObjState = CubeSkill.Slowdown;
 
         cr.CubeMoveSpeed = cr.DefaultMoveSpeed / 2;
-        foreach (Transform child in a.transform)
+        foreach (Transform child in cubeRoadObj.transform)
         {
             if (child.gameObject.tag.Equals("NextCubeObj"))
             {
@@ -233,14 +233,14 @@ public class CubeController : MonoBehaviour
     //未使用
     void restStation()
     {
-        GameObject a = this.transform.parent.parent.parent.gameObject;
-        iTween.Stop(a, true);
+        GameObject cubeRoadObj = this.transform.parent.parent.parent.gameObject;
+        iTween.Stop(cubeRoadObj, true);
 
-        CubeRoadController cr = a.GetComponent<CubeRoadController>();
+        CubeRoadController cr = cubeRoadObj.GetComponent<CubeRoadController>();
         cr.CurrentObjState = CubeSkill.RestStation;
 
         cr.CubeMoveSpeed = 0;
-        foreach (Transform child in a.transform)
+        foreach (Transform child in cubeRoadObj.transform)
         {
             if (child.gameObject.tag.Equals("NextCubeObj"))
             {
