@@ -49,7 +49,7 @@ public class CubeRoadGroupController : MonoBehaviour {
 		if (ALCubeRoad.Count != 0) {
 			GameObject go = ALCubeRoad [0] as GameObject;
 			ALCubeRoad.RemoveAt (0);
-			go.gameObject.transform.parent = null;
+			go.transform.parent = null;
 			go.GetComponent<CubeRoadController> ().MoveOutOfView ();
 		}
 		AllRoadsMoveBack ();

@@ -48,7 +48,7 @@ public class GiftBagManager : Singleton<GiftBagManager>
 	{
 		long curr = GlobalManager.GetTimestamp() - lastFetchGiftBagTimestamp;
 		GiftBagProp giftbag = getGiftBag (id);
-		return System.Convert.ToInt64 (giftbag.TimeInterval) - curr;
+		return giftbag.TimeInterval - curr;
 	}
 
 	public int getGiftBagReward(int id)
