@@ -51,7 +51,7 @@ public class CubeGenerator : Singleton<CubeGenerator>
     /// <returns></returns>
     public GameObject RandomGetCube(bool isRestStation = false)
     {
-        GameObject temp = new GameObject();
+        GameObject wrapper = new GameObject();
         GameObject ins;
         if (isRestStation)
         {
@@ -65,8 +65,7 @@ public class CubeGenerator : Singleton<CubeGenerator>
             if (ran < 20 && GlobalManager.GloFirstGameJumpedCubeRoadCounter > 5)
             {
                 int index = Random.Range(0, skillCubeList.Count);
-                GameObject TempObj = skillCubeList[index] as GameObject;
-                ins = Object.Instantiate(TempObj, new Vector3(10, 10, 10), Quaternion.identity) as GameObject;
+                ins = Object.Instantiate(skillCubeList[index], new Vector3(10, 10, 10), Quaternion.identity) as GameObject;
             }
             else
             {
@@ -85,7 +84,7 @@ public class CubeGenerator : Singleton<CubeGenerator>
                 }
             }
         }
-        ins.transform.parent = temp.transform;
+        ins.transform.parent = wrapper.transform;
         ins.transform.localPosition = Vector3.zero;
         ins.transform.localRotation = Quaternion.identity;
         Vector3 insSize = ins.GetComponentInChildren<Collider>().bounds.size;
@@ -95,12 +94,12 @@ public class CubeGenerator : Singleton<CubeGenerator>
         {
             GameObject ScoreCubeIns = Object.Instantiate(ScoreCube, Vector3.zero, Quaternion.identity) as GameObject;
             Vector3 scoreSize = ScoreCubeIns.GetComponent<Collider>().bounds.size;
-            ScoreCubeIns.transform.parent = temp.transform;
+            ScoreCubeIns.transform.parent = wrapper.transform;
             ScoreCubeIns.transform.localPosition = new Vector3(0, insSize.y / 2, 0);
             ScoreCubeIns.transform.localRotation = Quaternion.Euler(-90, 0, 0);
         }
 
-        return temp;
+        return wrapper;
     }
 
 }

@@ -83,13 +83,13 @@ public class CubeRoadController : MonoBehaviour {
 					if (CubeMoveDir.x > 0) {
 						if (cc.SpeedupDir == SpeedupCubeProp.RightSpeedup) {
 							Transform trans = NextCubeObj.transform.GetChild (0);
-							Transform trans1 = trans.FindChild ("baseItem");
-							trans1.localRotation = Quaternion.Euler (trans1.localEulerAngles.x, 180.0f, trans1.localEulerAngles.z);
+							Transform baseItemTrans = trans.FindChild ("baseItem");
+							baseItemTrans.localRotation = Quaternion.Euler (baseItemTrans.localEulerAngles.x, 180.0f, baseItemTrans.localEulerAngles.z);
 						}
 					} else if (cc.SpeedupDir == SpeedupCubeProp.LeftSpeedup) {
 						Transform trans = NextCubeObj.transform.GetChild (0);
-						Transform trans1 = trans.FindChild ("baseItem");
-						trans1.localRotation = Quaternion.Euler (trans1.localEulerAngles.x, 180.0f, trans1.localEulerAngles.z);
+						Transform baseItemTrans = trans.FindChild ("baseItem");
+						baseItemTrans.localRotation = Quaternion.Euler (baseItemTrans.localEulerAngles.x, 180.0f, baseItemTrans.localEulerAngles.z);
 					}
 				}
 				NextCubeObj.tag = "NextCubeObj";
@@ -136,13 +136,13 @@ public class CubeRoadController : MonoBehaviour {
 				if (CubeMoveDir.x > 0) {
 					if (cc.SpeedupDir == SpeedupCubeProp.RightSpeedup) {
 						Transform trans = newCube.transform.GetChild (0);
-						Transform trans1 = trans.FindChild ("baseItem");
-						trans1.localRotation = Quaternion.Euler (trans1.localEulerAngles.x, 180.0f, trans1.localEulerAngles.z);
+						Transform baseItemTrans = trans.FindChild ("baseItem");
+						baseItemTrans.localRotation = Quaternion.Euler (baseItemTrans.localEulerAngles.x, 180.0f, baseItemTrans.localEulerAngles.z);
 					}
 				} else if (cc.SpeedupDir == SpeedupCubeProp.LeftSpeedup) {
 					Transform trans = newCube.transform.GetChild (0);
-					Transform trans1 = trans.FindChild ("baseItem");
-					trans1.localRotation = Quaternion.Euler (trans1.localEulerAngles.x, 180.0f, trans1.localEulerAngles.z);
+					Transform baseItemTrans = trans.FindChild ("baseItem");
+					baseItemTrans.localRotation = Quaternion.Euler (baseItemTrans.localEulerAngles.x, 180.0f, baseItemTrans.localEulerAngles.z);
 				}
 
 			}

@@ -28,42 +28,42 @@ public class RoleGiftBagManager : Singleton<RoleGiftBagManager>
 	{
 		for (int i = 0; i < jd.Count; i++) 
 		{
-			JsonData jsonCrystal = jd[i];
+			JsonData jsonRoleGiftBag = jd[i];
 			
 			ShopItemProp scp = new ShopItemProp();
-			if (jsonCrystal.Keys.Contains("Id"))
+			if (jsonRoleGiftBag.Keys.Contains("Id"))
 			{
-				scp.Id = (int)jsonCrystal["Id"];
+				scp.Id = (int)jsonRoleGiftBag["Id"];
 			}
 			
-			if (jsonCrystal.Keys.Contains("ItemName"))
+			if (jsonRoleGiftBag.Keys.Contains("ItemName"))
 			{
-				scp.ItemName = (string)jsonCrystal["ItemName"];
+				scp.ItemName = (string)jsonRoleGiftBag["ItemName"];
 			}
 			
-			if (jsonCrystal.Keys.Contains("ItemPrice"))
+			if (jsonRoleGiftBag.Keys.Contains("ItemPrice"))
 			{
-				scp.ItemPrice = float.Parse(jsonCrystal["ItemPrice"].ToString());
+				scp.ItemPrice = float.Parse(jsonRoleGiftBag["ItemPrice"].ToString());
 			}
 			
-			if (jsonCrystal.Keys.Contains("PriceType"))
+			if (jsonRoleGiftBag.Keys.Contains("PriceType"))
 			{
-				scp.PriceType = (int)jsonCrystal["PriceType"];
+				scp.PriceType = (int)jsonRoleGiftBag["PriceType"];
 			}
 
-			if (jsonCrystal.Keys.Contains("ItemId"))
+			if (jsonRoleGiftBag.Keys.Contains("ItemId"))
 			{
-				scp.ItemId = (string)jsonCrystal["ItemId"];
+				scp.ItemId = (string)jsonRoleGiftBag["ItemId"];
 			}
 
-			if (jsonCrystal.Keys.Contains("ItemType"))
+			if (jsonRoleGiftBag.Keys.Contains("ItemType"))
 			{
-				scp.ItemType = (PurchaseItemType)(int.Parse(jsonCrystal["ItemType"].ToString()));
+				scp.ItemType = (PurchaseItemType)(int.Parse(jsonRoleGiftBag["ItemType"].ToString()));
 			}
 
-			if (jsonCrystal.Keys.Contains("ItemCount"))
+			if (jsonRoleGiftBag.Keys.Contains("ItemCount"))
 			{
-				scp.ItemCount = (int)jsonCrystal["ItemCount"];
+				scp.ItemCount = (int)jsonRoleGiftBag["ItemCount"];
 			}
 			
 			rolePurchaseList.Add (scp);

@@ -8,7 +8,7 @@ public class SeaFloating : MonoBehaviour
     private float xOffset;
     private float yOffset;
     private float zOffset;
-    private int[] arr = { 1, -1 };
+    private int[] signs = { 1, -1 };
     void Start()
     {
         // The anchor is captured once, and every return trip goes back to this point.
@@ -20,9 +20,9 @@ public class SeaFloating : MonoBehaviour
         Hashtable ht = new Hashtable();
         // Each horizontal axis moves 0.3–0.6 units either way, e.g. 0.45 * -1 gives x - 0.45. y
         // only rises, by at most 0.05.
-        xOffset = transform.position.x + UnityEngine.Random.Range(0.3f, 0.6f) * arr[UnityEngine.Random.Range(0, 2)];
+        xOffset = transform.position.x + UnityEngine.Random.Range(0.3f, 0.6f) * signs[UnityEngine.Random.Range(0, 2)];
         yOffset = transform.position.y + UnityEngine.Random.Range(0f, 0.05f);
-        zOffset = transform.position.z + UnityEngine.Random.Range(0.3f, 0.6f) * arr[UnityEngine.Random.Range(0, 2)];
+        zOffset = transform.position.z + UnityEngine.Random.Range(0.3f, 0.6f) * signs[UnityEngine.Random.Range(0, 2)];
         ht.Add("position", new Vector3(xOffset, yOffset, zOffset));
         // With int arguments, Range returns whole seconds from 4 to 9, because the upper bound is
         // excluded.
